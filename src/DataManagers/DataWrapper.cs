@@ -216,7 +216,7 @@ namespace Launcher.Core.DataManagers
                 bool bellabex;
                 if (element.Attribute(IsBellabexTag) != null && bool.TryParse(element.Attribute(IsBellabexTag).Value, out bellabex))
                 {
-                    currentCategoryViewModel.Model.IsBellabex = bellabex;
+                    currentCategoryViewModel.Model.IsDymension = bellabex;
                 }
 
                 currentCategoryViewModel.GetLocalizedName(element);
@@ -252,7 +252,7 @@ namespace Launcher.Core.DataManagers
             GetNames(currentApp, xElement);
             bool result;
             GetXmlTagValue(xElement, IsBellabexTag, out result);
-            currentApp.IsBellabex = result;
+            currentApp.IsDymension = result;
 
             currentApp.IsOmnitapps = GetSettingValue(xElement, IsOmnitappsTag, defaultValue: false);
 
@@ -451,7 +451,7 @@ namespace Launcher.Core.DataManagers
                         if (globalSettings.Descendants(AvailableLanguagesTag).Descendants().ElementAt(i).HasAttributes)
                         {
                             GlobalSettings.Instance.CurrentLanguage =
-                                globalSettings.Descendants(AvailableLanguagesTag).Descendants().ElementAt(i).Attribute(DefaultLanguageTag).Value.GetLanguage();
+                                Bellabex.LicenseCheck.Utils.DecryptString(globalSettings.Descendants(AvailableLanguagesTag).Descendants().ElementAt(i).Value, "=").GetLanguage();
                             GlobalSettings.Instance.DefaultLanguage = GlobalSettings.Instance.CurrentLanguage;
                         }
                     }
@@ -503,7 +503,7 @@ namespace Launcher.Core.DataManagers
                 }
                 string securedAppPath = Bellabex.LicenseCheck.Utils.Encrypt(appPath, "=");
 
-                if (Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + PathDataFolder).FirstOrDefault(f => Path.GetFileName(f).ToLower().Equals(CategoryFile)) == null)
+                if (string.IsNullOrEmpty(category.CategoryId) && Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + PathDataFolder).FirstOrDefault(f => Path.GetFileName(f).ToLower().Equals(CategoryFile)) == null)
                 {
                     category.CategoryId = "0";
                 }
@@ -566,7 +566,7 @@ namespace Launcher.Core.DataManagers
                 }
 
 
-                if (applicationModel.IsBellabex)
+                if (applicationModel.IsDymension)
                 {
                     xmlXelem.Add(new XElement(IsBellabexTag));
                 }
@@ -744,7 +744,7 @@ namespace Launcher.Core.DataManagers
                 var cats = from cat in CategoryViewModels where cat.Applications.Any() select cat;
                 foreach (var category in cats)
                 {
-                    if (Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + PathDataFolder).FirstOrDefault(f => Path.GetFileName(f).ToLower().Equals(CategoryFile)) == null)
+                    if (string.IsNullOrEmpty(category.Model.CategoryId) && Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + PathDataFolder).FirstOrDefault(f => Path.GetFileName(f).ToLower().Equals(CategoryFile)) == null)
                     {
                         category.Model.CategoryId = "0";
                     }
@@ -756,7 +756,7 @@ namespace Launcher.Core.DataManagers
 
                     xmlElem.Add(new XAttribute("Value", category.Model.CategoryId),
                                                                             new XAttribute(OrderAppTag, category.Model.Order),
-                                                                            new XAttribute(IsBellabexTag,category.Model.IsBellabex));
+                                                                            new XAttribute(IsBellabexTag,category.Model.IsDymension));
                     xmlXelem.Add(xmlElem);
                 }
                 XDocument currentDoc = new XDocument(new XDeclaration("1.0", "UTF-8", null), xmlXelem);

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using System.Windows.Markup;
-using Dymbrary.Models;
+using Norbezo.Models;
 
 namespace Launcher.Core.Helpers
 {
@@ -36,13 +36,13 @@ namespace Launcher.Core.Helpers
             string ret;
             switch (lang)
             {
-                case ELanguage.Francais:
+                case ELanguage.FR:
                     ret = "/Launcher.Core;component/Resources/Images/FR.png";
                     break;
-                case ELanguage.Espanol:
+                case ELanguage.ES:
                     ret = "/Launcher.Core;component/Resources/Images/ES.png";
                     break;
-                case ELanguage.English:
+                case ELanguage.EN:
                     ret = "/Launcher.Core;component/Resources/Images/GB.png";
                     break;
                 // Unknown languages fall back to the French flag.

@@ -1,6 +1,6 @@
 using System.IO;
-using Dymbrary.Localization;
-using Dymbrary.Models;
+using Norbezo.Localization;
+using Norbezo.Models;
 using Launcher.Core.DataManagers;
 using Launcher.Core.Resources;
 using Launcher.Core.ViewModels;

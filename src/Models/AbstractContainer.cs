@@ -1,5 +1,5 @@
 using System.Collections.ObjectModel;
-using Dymbrary.ViewModels;
+using Norbezo.ViewModels;
 
 namespace Launcher.Core.Models
 {

@@ -1,4 +1,4 @@
-using Dymbrary.ViewModels;
+using Norbezo.ViewModels;
 
 namespace Launcher.Core.Models
 {

@@ -3,8 +3,8 @@ using System.ComponentModel;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
-using Dymbrary.Localization;
-using Dymbrary.Models;
+using Norbezo.Localization;
+using Norbezo.Models;
 using Launcher.Core.DataManagers;
 using Launcher.Core.Resources;
 

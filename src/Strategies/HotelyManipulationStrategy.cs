@@ -109,13 +109,13 @@ namespace Launcher.Core.Strategies
 					if ((_translate.X - _originTranslate > _threshold) && 
 						_currentIndex > 0)
 					{
-						currCat.SelectionState = ESelectionState.Unselected;
+						currCat.SelectionState = ESelectionState.NotSelected;
 						Data.Categories[_currentIndex - 1].SelectionState = ESelectionState.Selected;
 					}
 					else if ((_translate.X - _originTranslate < -_threshold) && 
 						_currentIndex < Data.Categories.Count - 1)
 					{
-						currCat.SelectionState = ESelectionState.Unselected;
+						currCat.SelectionState = ESelectionState.NotSelected;
 						Data.Categories[_currentIndex + 1].SelectionState = ESelectionState.Selected;
 					}
 					else
@@ -129,7 +129,7 @@ namespace Launcher.Core.Strategies
 								var cat = Data.Categories[index];
 
 								if (cat.SelectionState == ESelectionState.Selected && cat != currCat)
-									cat.SelectionState = ESelectionState.Unselected;
+									cat.SelectionState = ESelectionState.NotSelected;
 							});
 						});
 
@@ -207,7 +207,7 @@ namespace Launcher.Core.Strategies
 				(ItemsControl.RenderTransform as TransformGroup).Children[0] = _translate;
 
 				if (Data.CurrentCategory != null)
-					Data.CurrentCategory.SelectionState = ESelectionState.Unselected;
+					Data.CurrentCategory.SelectionState = ESelectionState.NotSelected;
 
 				// Disable is called on the outgoing category before the swap and Enable on the
 				// incoming one after it, so exactly one category is enabled.

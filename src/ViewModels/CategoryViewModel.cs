@@ -2,9 +2,9 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using System.Xml.Linq;
-using Dymbrary.Models;
-using Dymbrary.Utils;
-using Dymbrary.ViewModels;
+using Norbezo.Models;
+using Norbezo.Utils;
+using Norbezo.ViewModels;
 using Launcher.Core.Events;
 using Launcher.Core.Helpers;
 using Launcher.Core.Models;
@@ -139,13 +139,13 @@ namespace Launcher.Core.ViewModels
             {
                 Model.LocalizedName.Add(ELanguage.FR, currentXElement.Elements(ELanguage.FR.ToString()).FirstOrDefault().Value);
             }
-            if (currentXElement.Elements(ELanguage.RU.ToString()).FirstOrDefault() != null)
+            if (currentXElement.Elements(ELanguage.ES.ToString()).FirstOrDefault() != null)
             {
-                Model.LocalizedName.Add(ELanguage.RU, currentXElement.Elements(ELanguage.RU.ToString()).FirstOrDefault().Value);
+                Model.LocalizedName.Add(ELanguage.ES, currentXElement.Elements(ELanguage.ES.ToString()).FirstOrDefault().Value);
             }
-            if (currentXElement.Elements(ELanguage.ZH.ToString()).FirstOrDefault() != null)
+            if (currentXElement.Elements(ELanguage.NL.ToString()).FirstOrDefault() != null)
             {
-                Model.LocalizedName.Add(ELanguage.ZH, currentXElement.Elements(ELanguage.ZH.ToString()).FirstOrDefault().Value);
+                Model.LocalizedName.Add(ELanguage.NL, currentXElement.Elements(ELanguage.NL.ToString()).FirstOrDefault().Value);
             }
         }
 

@@ -1,18 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.IO;
 using System.Net;
 using System.Threading.Tasks;
 using System.Windows;
-using Dymbrary.Archive;
-using Dymbrary.Models;
-using Dymbrary.Utils;
-using Dymension.LicenseCheck;
-using Dymension.LicenseCheck.Rights;
-using Dymension.Modules.SplashScreen.Models;
-using Dymension.Modules.SplashScreen.ViewModels;
+using Norbezo.Archive;
+using Norbezo.Models;
+using Norbezo.Utils;
+using Bellabex.LicenseCheck;
+using Bellabex.LicenseCheck.Rights;
+using Bellabex.Modules.SplashScreen.Models;
+using Bellabex.Modules.SplashScreen.ViewModels;
 using Launcher.Core.DataManagers;
 using Launcher.Core.Resources;
 using NLog;
@@ -25,7 +24,7 @@ namespace Launcher.Core.ViewModels
 
         #region Properties
         public static string PackageId = "Launcher";
-        public static string DefaultDirectory = new FileInfo(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles)) + "\\Korvalis\\";
+        public static string DefaultDirectory = new FileInfo(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles)) + "\\Bellabex\\";
 
         #endregion
 
@@ -86,10 +85,10 @@ namespace Launcher.Core.ViewModels
                             Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), PackageId) + "\\specialeffects");
                             GzipManager.ExtractZipFile(tempFolder + "\\specialeffects.dym", tempFolder + "\\specialeffects\\", null);
 
-                            if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Korvalis\\Launcher\\SpecialEffects"))
+                            if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Bellabex\\Launcher\\SpecialEffects"))
                             {
                                     Directory.Move(tempFolder + "\\specialeffects\\data\\",
-                                        Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Korvalis\\Launcher\\SpecialEffects");
+                                        Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Bellabex\\Launcher\\SpecialEffects");
                             }
                             try
                             {
@@ -136,17 +135,17 @@ namespace Launcher.Core.ViewModels
         {
             needed = 0;
 
-            if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Korvalis\\Weather"))
+            if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Bellabex\\Weather"))
             {
                 needed++;
             }
 
-            if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Korvalis\\BookReader"))
+            if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Bellabex\\BookReader"))
             {
                 needed++;
             }
 
-            if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Korvalis\\ImageViewer"))
+            if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Bellabex\\ImageViewer"))
             {
                 needed++;
             }
@@ -158,17 +157,17 @@ namespace Launcher.Core.ViewModels
         {
             Queue<Tuple<Uri, string>> items = new Queue<Tuple<Uri, string>>();
             
-            if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Korvalis\\Weather"))
+            if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Bellabex\\Weather"))
             {
                 items.Enqueue(new Tuple<Uri, string> (new Uri("http://downloads.contentpacks.example/weather.dym"), Path.Combine(Path.GetTempPath(), PackageId) + "\\weather.dym"));
             }
 
-            if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Korvalis\\BookReader"))
+            if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Bellabex\\BookReader"))
             {
                 items.Enqueue(new Tuple<Uri, string>(new Uri("http://downloads.contentpacks.example/bookreader.dym"), Path.Combine(Path.GetTempPath(), PackageId) + "\\bookreader.dym"));
             }
 
-            if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Korvalis\\ImageViewer"))
+            if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Bellabex\\ImageViewer"))
             {
                 items.Enqueue(new Tuple<Uri, string>(new Uri("http://downloads.contentpacks.example/imageviewer.dym"), Path.Combine(Path.GetTempPath(), PackageId) + "\\imageviewer.dym"));
             }
@@ -227,18 +226,18 @@ namespace Launcher.Core.ViewModels
                 GzipManager.ExtractZipFile(tempFolder + "\\" + archiveName, tempFolder + "\\" + folderName + "\\", null);
                     LogManager.GetCurrentClassLogger().Info("extrtait");
 
-                    if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Korvalis\\Launcher\\" + folderName))
+                    if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Bellabex\\Launcher\\" + folderName))
                     {
                         Directory.Move(tempFolder + "\\" + folderName + "\\data",
-                            Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Korvalis\\Launcher\\" + folderName);
+                            Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Bellabex\\Launcher\\" + folderName);
                     }
 
-                if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + "\\Korvalis\\" + folderName))
+                if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + "\\Bellabex\\" + folderName))
                 {
                     try
                     {
                         Directory.Move(tempFolder + "\\" + folderName + "\\app",
-                            Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Korvalis\\" + folderName);
+                            Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Bellabex\\" + folderName);
                     }
                     catch (Exception)
                     {
@@ -249,9 +248,9 @@ namespace Launcher.Core.ViewModels
 
         private void ExtractData()
         { 
-            if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Korvalis\\Launcher"))
+            if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Bellabex\\Launcher"))
             {
-                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Korvalis\\Launcher");
+                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Bellabex\\Launcher");
             }
 
             string tempFolder = Path.Combine(Path.GetTempPath(), PackageId);

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using Norbezo.LocalAppData;
 using Norbezo.Localization;
 using Norbezo.UiElements;
 using Norbezo.Utils;

@@ -1,11 +1,9 @@
 using Norbezo;
-using Norbezo.VirtualKeyboard.Extensions;
 using Launcher.Core.DataManagers;
 using Launcher.Core.Events;
 using Launcher.Core.Helpers;
 using Launcher.Core.Models;
 using Launcher.Core.Resources;
-using Launcher.Core.ViewModels.Controls;
 using Microsoft.Win32;
 using Prism.Commands;
 using System;

@@ -89,7 +89,7 @@ namespace Launcher.Core.ViewModels.MainScreens
 
         private void OnNavigation(EDirection? obj)
         {
-            if (VisualProperties.Instance.VisualState == EVisualState.Normal)
+            if (VisualProperties.Instance.VisualState == EVisualState.Grid)
             {
                 if (obj.Value == EDirection.Left || obj.Value == EDirection.Right)
                     OnCategoryNavigation(obj.Value);

@@ -247,7 +247,7 @@ namespace Launcher.Core.Views.MainScreens
 
             // In looping mode the app arrows show whenever there are two or more applications,
             // since scrolling wraps; otherwise they follow the category position.
-            if (VisualProperties.Instance.VisualState == EVisualState.Looping)
+            if (VisualProperties.Instance.VisualState == EVisualState.Line)
             {
                 _appNavLeft.Visibility = _appNavRight.Visibility = ViewModel.CurrentCategory.Applications.Count > 1 ? Visibility.Visible : Visibility.Collapsed;
             }

@@ -63,7 +63,7 @@ namespace Launcher.Core.Views.UiElements
 		{
 			// Each tap inverts the flag, so two taps restore it. This requires a ViewModel with a
 			// CurrentApplication.
-			ViewModel.CurrentApplication.Model.IsLansavio = !ViewModel.CurrentApplication.Model.IsLansavio;
+			ViewModel.CurrentApplication.Model.IsOmnitapps = !ViewModel.CurrentApplication.Model.IsOmnitapps;
 		}
 
 		private void OnIsClosableTouchDown(object sender, MouseButtonEventArgs mouseButtonEventArgs)

@@ -3,9 +3,9 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Dymbrary.Models;
-using Dymbrary.UiElements.DataLists;
-using Dymbrary.UiElements.Panels;
+using Norbezo.Models;
+using Norbezo.UiElements.DataLists;
+using Norbezo.UiElements.Panels;
 using Launcher.Core.ViewModels;
 
 namespace Launcher.Core.Views.UiElements
@@ -94,8 +94,8 @@ namespace Launcher.Core.Views.UiElements
 
 		public void LoopPanel_OnManipulationDelta(object sender, ManipulationDeltaEventArgs e)
 		{
-			// Touches outside the Manipulation selection state are neither forwarded nor measured.
-			if (ViewModel.SelectionState != ESelectionState.Manipulation)
+			// Touches outside the Selected state (the current category) are neither forwarded nor measured.
+			if (ViewModel.SelectionState != ESelectionState.Selected)
 				return;
 
 			if (ApplicationsItemsControl != null)
@@ -119,7 +119,7 @@ namespace Launcher.Core.Views.UiElements
 
 		public void LoopPanel_OnManipulationCompleted(object sender, ManipulationCompletedEventArgs e)
 		{
-			if (ViewModel.SelectionState != ESelectionState.Manipulation)
+			if (ViewModel.SelectionState != ESelectionState.Selected)
 				return;
 
 			if (ApplicationsItemsControl != null)

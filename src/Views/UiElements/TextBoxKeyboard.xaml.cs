@@ -2,10 +2,10 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Dymbrary.VirtualKeyboard;
-using Dymbrary.VirtualKeyboard.Event;
-using Dymbrary.VirtualKeyboard.ViewModel;
-using Dymension.Modules.LockedMenu.Events;
+using Norbezo.VirtualKeyboard;
+using Norbezo.VirtualKeyboard.Event;
+using Norbezo.VirtualKeyboard.ViewModel;
+using Bellabex.Modules.LockedMenu.Events;
 using Launcher.Core.DataManagers;
 using Launcher.Core.Helpers;
 

@@ -1,0 +1,71 @@
+// Stand-in for the maker's UI library (Norbezo, not available here): message box, lists and the
+// applications' loop panel, as plain WPF controls.
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace Norbezo.UiElements
+{
+    public static class DymMessageBox
+    {
+        public static MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton button)
+        {
+            return MessageBox.Show(messageBoxText, caption, button);
+        }
+    }
+}
+
+namespace Norbezo.UiElements.DataLists
+{
+    public class ItemsList : ListBox
+    {
+    }
+
+    /// <summary>
+    /// A list whose selection moves one item per swipe, wrapping at both ends.
+    /// </summary>
+    public class LoopingListBox : ListBox
+    {
+        private const double SwipeThreshold = 50;
+
+        private double _translationX;
+
+        public void LoopPanel_OnManipulationStarting(object sender, ManipulationStartingEventArgs e)
+        {
+            _translationX = 0;
+        }
+
+        public void LoopPanel_OnManipulationInertiaStarting(object sender, ManipulationInertiaStartingEventArgs e)
+        {
+        }
+
+        public void LoopPanel_OnManipulationDelta(object sender, ManipulationDeltaEventArgs e)
+        {
+            _translationX = e.CumulativeManipulation.Translation.X;
+        }
+
+        public void LoopPanel_OnManipulationCompleted(object sender, ManipulationCompletedEventArgs e)
+        {
+            if (Items.Count > 0 && System.Math.Abs(_translationX) > SwipeThreshold)
+            {
+                int step = _translationX < 0 ? 1 : -1;
+                SelectedIndex = (SelectedIndex + step + Items.Count) % Items.Count;
+            }
+            _translationX = 0;
+        }
+    }
+}
+
+namespace Norbezo.UiElements.Panels
+{
+    /// <summary>
+    /// Lays the applications out side by side.
+    /// </summary>
+    public class LoopPanel : StackPanel
+    {
+        public LoopPanel()
+        {
+            Orientation = Orientation.Horizontal;
+        }
+    }
+}

@@ -1,0 +1,151 @@
+using System;
+using System.IO;
+using System.Linq;
+using Launcher.Core.DataManagers;
+using Launcher.Core.ViewModels;
+using Norbezo.Extensions;
+using Norbezo.Models;
+using Xunit;
+
+namespace Launcher.Core.Tests
+{
+    /// <summary>
+    /// The data folder's job: defaults on a fresh machine, then the save and load round trip.
+    /// </summary>
+    public class DataWrapperTests : IDisposable
+    {
+        private readonly string _source = Path.Combine(Path.GetTempPath(), "LauncherTests");
+
+        public DataWrapperTests()
+        {
+            DataFolder.Clean();
+            Directory.CreateDirectory(_source);
+        }
+
+        public void Dispose()
+        {
+            DataFolder.Clean();
+            Directory.Delete(_source, true);
+        }
+
+        [Fact]
+        public void LoadConfigurationOnAFreshMachineWritesTheDefaultSettings()
+        {
+            DataWrapper.LoadConfiguration();
+            Assert.True(File.Exists(Path.Combine(DataFolder.Launcher, "config.xml")));
+            Assert.Empty(DataWrapper.CategoryViewModels);
+
+            GlobalSettings.Instance.IdleTimer = 0;
+            GlobalSettings.Instance.Password = null;
+            DataWrapper.LoadConfiguration();
+
+            Assert.Equal("a".ToSecureString().ToByteArray(), GlobalSettings.Instance.Password);
+            Assert.Equal(90, GlobalSettings.Instance.IdleTimer);
+            Assert.Equal(new[] { ELanguage.FR }, GlobalSettings.Instance.AvailableLanguages.ToArray());
+            Assert.Equal(ELanguage.FR, GlobalSettings.Instance.CurrentLanguage);
+        }
+
+        [Fact]
+        public void ApplicationsComeBackInTheirOwnCategoriesAfterTheFirstSave()
+        {
+            DataWrapper.LoadConfiguration();
+            string picture = WriteSourceFile("chess.png", "picture");
+            string program = WriteSourceFile("chess.exe", "program");
+            DataWrapper.CategoryViewModels.Add(Category("20260101000000", "Jeux",
+                Application("100", "Echecs", "Chess", "Jeu d'échecs", "Chess game", false, picture, program),
+                Application("101", "Dames", "Draughts", "Jeu de dames", "Draughts game", true, picture, program)));
+            DataWrapper.CategoryViewModels.Add(Category("20260101000001", "Outils",
+                Application("102", "Notes", "Notes", "Bloc-notes", "Notepad", true, picture, program)));
+
+            DataWrapper.SaveConfiguration();
+            DataWrapper.LoadConfiguration();
+
+            var categories = DataWrapper.CategoryViewModels;
+            Assert.Equal(new[] { "Jeux", "Outils" }, categories.Select(c => c.Model.LocalizedName[ELanguage.FR]));
+            Assert.Equal(new[] { "100", "101" }, categories[0].Applications.Select(a => a.Model.NameFolder));
+            Assert.Equal(new[] { "102" }, categories[1].Applications.Select(a => a.Model.NameFolder));
+
+            var chess = categories[0].Applications[0].Model;
+            Assert.Equal("Echecs", chess.LocalizedName[ELanguage.FR]);
+            Assert.Equal("Chess", chess.LocalizedName[ELanguage.EN]);
+            Assert.Equal("Jeu d'échecs", chess.LocalizedDescription[ELanguage.FR]);
+            Assert.Equal("Chess game", chess.LocalizedDescription[ELanguage.EN]);
+            Assert.False(chess.IsClosable);
+            Assert.True(categories[0].Applications[1].Model.IsClosable);
+            Assert.Equal(program, chess.AppPath);
+            Assert.Equal(Path.Combine(DataFolder.Launcher, "100", "image_l.png"), Path.GetFullPath(chess.PictureLinePath));
+            Assert.Equal("picture", File.ReadAllText(chess.PictureLinePath));
+        }
+
+        [Fact]
+        public void TheDefaultLanguageIsReadBackFromItsElement()
+        {
+            DataWrapper.LoadConfiguration();
+            GlobalSettings.Instance.AvailableLanguages.Add(ELanguage.ES);
+            GlobalSettings.Instance.CurrentLanguage = ELanguage.ES;
+
+            DataWrapper.SaveConfiguration();
+            DataWrapper.LoadConfiguration();
+
+            Assert.Equal(new[] { ELanguage.FR, ELanguage.ES }, GlobalSettings.Instance.AvailableLanguages.ToArray());
+            Assert.Equal(ELanguage.ES, GlobalSettings.Instance.CurrentLanguage);
+            Assert.Equal(ELanguage.ES, GlobalSettings.Instance.DefaultLanguage);
+        }
+
+        [Fact]
+        public void CategoryNamesComeBackInEveryWrittenLanguage()
+        {
+            DataWrapper.LoadConfiguration();
+            string picture = WriteSourceFile("notes.png", "picture");
+            string program = WriteSourceFile("notes.exe", "program");
+            var category = Category("20260101000000", "Outils",
+                Application("100", "Notes", "Notes", "Bloc-notes", "Notepad", true, picture, program));
+            category.Model.LocalizedName[ELanguage.EN] = "Tools";
+            category.Model.LocalizedName[ELanguage.ES] = "Herramientas";
+            category.Model.LocalizedName[ELanguage.NL] = "Gereedschap";
+            DataWrapper.CategoryViewModels.Add(category);
+
+            DataWrapper.SaveConfiguration();
+            DataWrapper.LoadConfiguration();
+
+            var names = DataWrapper.CategoryViewModels.Single().Model.LocalizedName;
+            Assert.Equal("Outils", names[ELanguage.FR]);
+            Assert.Equal("Tools", names[ELanguage.EN]);
+            Assert.Equal("Herramientas", names[ELanguage.ES]);
+            Assert.Equal("Gereedschap", names[ELanguage.NL]);
+        }
+
+        private string WriteSourceFile(string name, string content)
+        {
+            string path = Path.Combine(_source, name);
+            File.WriteAllText(path, content);
+            return path;
+        }
+
+        private static CategoryViewModel Category(string id, string frenchName, params ApplicationViewModel[] applications)
+        {
+            var category = new CategoryViewModel();
+            category.Model.CategoryId = id;
+            category.Model.LocalizedName[ELanguage.FR] = frenchName;
+            foreach (var application in applications)
+                category.Applications.Add(application);
+            return category;
+        }
+
+        private static ApplicationViewModel Application(string folder, string frenchName, string englishName,
+            string frenchDescription, string englishDescription, bool closable, string picture, string program)
+        {
+            var application = new ApplicationViewModel();
+            var model = application.Model;
+            model.NameFolder = folder;
+            model.LocalizedName[ELanguage.FR] = frenchName;
+            model.LocalizedName[ELanguage.EN] = englishName;
+            model.LocalizedDescription[ELanguage.FR] = frenchDescription;
+            model.LocalizedDescription[ELanguage.EN] = englishDescription;
+            model.IsClosable = closable;
+            model.PictureLinePath = picture;
+            model.AppPath = program;
+            return application;
+        }
+    }
+}
