@@ -24,7 +24,7 @@ namespace Launcher.Core.ViewModels
 
         #region Properties
         public static string PackageId = "Launcher";
-        public static string DefaultDirectory = new FileInfo(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles)) + "\\Bellabex\\";
+        public static string DefaultDirectory = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\Bellabex\\";
 
         #endregion
 
