@@ -17,14 +17,32 @@ namespace Norbezo.UiElements
 
 namespace Norbezo.UiElements.DataLists
 {
+    /// <summary>
+    /// A list that runs SelectionChangedCommand each time its selection changes.
+    /// </summary>
     public class ItemsList : ListBox
     {
+        public static readonly DependencyProperty SelectionChangedCommandProperty =
+            DependencyProperty.Register("SelectionChangedCommand", typeof(ICommand), typeof(ItemsList), new PropertyMetadata(null));
+
+        public ICommand SelectionChangedCommand
+        {
+            get { return (ICommand)GetValue(SelectionChangedCommandProperty); }
+            set { SetValue(SelectionChangedCommandProperty, value); }
+        }
+
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            if (SelectionChangedCommand != null && SelectionChangedCommand.CanExecute(SelectedItem))
+                SelectionChangedCommand.Execute(SelectedItem);
+        }
     }
 
     /// <summary>
     /// A list whose selection moves one item per swipe, wrapping at both ends.
     /// </summary>
-    public class LoopingListBox : ListBox
+    public class LoopingListBox : ItemsList
     {
         private const double SwipeThreshold = 50;
 
