@@ -115,6 +115,54 @@ namespace Launcher.Core.Tests
             Assert.Equal("Gereedschap", names[ELanguage.NL]);
         }
 
+        [Fact]
+        public void AShortcutStaysTheProgramWhileItsTargetExists()
+        {
+            DataWrapper.LoadConfiguration();
+            string picture = WriteSourceFile("chess.png", "picture");
+            string program = WriteSourceFile("chess.exe", "program");
+            string shortcut = Path.Combine(_source, "chess.lnk");
+            File.WriteAllBytes(shortcut, ShellLink(program));
+            DataWrapper.CategoryViewModels.Add(Category("20260101000000", "Jeux",
+                Application("100", "Echecs", "Chess", "Jeu d'échecs", "Chess game", true, picture, shortcut)));
+
+            DataWrapper.SaveConfiguration();
+            DataWrapper.LoadConfiguration();
+            Assert.Equal(shortcut, DataWrapper.CategoryViewModels.Single().Applications.Single().Model.AppPath);
+
+            File.Delete(program);
+            DataWrapper.LoadConfiguration();
+            Assert.Equal("", DataWrapper.CategoryViewModels.Single().Applications.Single().Model.AppPath);
+        }
+
+        /// <summary>
+        /// A Shell Link file whose LinkInfo holds the target as its local base path.
+        /// </summary>
+        private static byte[] ShellLink(string target)
+        {
+            var link = new MemoryStream();
+            var writer = new BinaryWriter(link);
+            writer.Write(0x4C);
+            writer.Write(new byte[16]);
+            writer.Write(0x2);
+            writer.Write(new byte[0x4C - 24]);
+            byte[] path = System.Text.Encoding.Default.GetBytes(target + "\0");
+            const int headerSize = 0x1C, volumeIdSize = 0x11;
+            writer.Write(headerSize + volumeIdSize + path.Length + 1);
+            writer.Write(headerSize);
+            writer.Write(0x1);
+            writer.Write(headerSize);
+            writer.Write(headerSize + volumeIdSize);
+            writer.Write(0);
+            writer.Write(headerSize + volumeIdSize + path.Length);
+            writer.Write(volumeIdSize);
+            writer.Write(new byte[12]);
+            writer.Write((byte)0);
+            writer.Write(path);
+            writer.Write((byte)0);
+            return link.ToArray();
+        }
+
         private string WriteSourceFile(string name, string content)
         {
             string path = Path.Combine(_source, name);

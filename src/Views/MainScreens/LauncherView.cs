@@ -245,7 +245,7 @@ namespace Launcher.Core.Views.MainScreens
             }
 
 
-            // In looping mode the app arrows show whenever there are two or more applications,
+            // In the Line layout (looping applications) the app arrows show whenever there are two or more applications,
             // since scrolling wraps; otherwise they follow the category position.
             if (VisualProperties.Instance.VisualState == EVisualState.Line)
             {
