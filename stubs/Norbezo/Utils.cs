@@ -79,13 +79,17 @@ namespace Norbezo.Utils
 
         /// <summary>
         /// Animates the new transform from the old one's position to its own, then calls back.
+        /// The animations stop holding the transform when they end, so it keeps its own value and
+        /// later changes by hand show.
         /// </summary>
         public static void AnimateTranslation(TranslateTransform oldTranslate, TranslateTransform newTranslate, double seconds,
             IEasingFunction easing, UIElement element, Action callback)
         {
             Duration duration = new Duration(TimeSpan.FromSeconds(seconds));
-            DoubleAnimation animationX = new DoubleAnimation(oldTranslate.X, newTranslate.X, duration) { EasingFunction = easing };
-            DoubleAnimation animationY = new DoubleAnimation(oldTranslate.Y, newTranslate.Y, duration) { EasingFunction = easing };
+            DoubleAnimation animationX = new DoubleAnimation(oldTranslate.X, newTranslate.X, duration)
+                { EasingFunction = easing, FillBehavior = FillBehavior.Stop };
+            DoubleAnimation animationY = new DoubleAnimation(oldTranslate.Y, newTranslate.Y, duration)
+                { EasingFunction = easing, FillBehavior = FillBehavior.Stop };
             animationY.Completed += (sender, args) =>
             {
                 if (callback != null)
