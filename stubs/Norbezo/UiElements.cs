@@ -18,7 +18,8 @@ namespace Norbezo.UiElements
 namespace Norbezo.UiElements.DataLists
 {
     /// <summary>
-    /// A list that runs SelectionChangedCommand each time its selection changes.
+    /// A list that runs SelectionChangedCommand each time an item becomes selected. Its items take
+    /// their own release, so a tap on an item does not reach the list's blank space.
     /// </summary>
     public class ItemsList : ListBox
     {
@@ -34,19 +35,50 @@ namespace Norbezo.UiElements.DataLists
         protected override void OnSelectionChanged(SelectionChangedEventArgs e)
         {
             base.OnSelectionChanged(e);
-            if (SelectionChangedCommand != null && SelectionChangedCommand.CanExecute(SelectedItem))
+            if (SelectedItem != null && SelectionChangedCommand != null && SelectionChangedCommand.CanExecute(SelectedItem))
                 SelectionChangedCommand.Execute(SelectedItem);
+        }
+
+        protected override DependencyObject GetContainerForItemOverride()
+        {
+            return new ItemsListItem();
         }
     }
 
     /// <summary>
-    /// A list whose selection moves one item per swipe, wrapping at both ends.
+    /// An item of ItemsList: it marks its own release handled.
+    /// </summary>
+    public class ItemsListItem : ListBoxItem
+    {
+        protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonUp(e);
+            e.Handled = true;
+        }
+
+        protected override void OnTouchUp(TouchEventArgs e)
+        {
+            base.OnTouchUp(e);
+            e.Handled = true;
+        }
+    }
+
+    /// <summary>
+    /// A list whose selection moves one item per swipe, wrapping at both ends; the selected item is
+    /// brought into view.
     /// </summary>
     public class LoopingListBox : ItemsList
     {
         private const double SwipeThreshold = 50;
 
         private double _translationX;
+
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            if (SelectedItem != null)
+                ScrollIntoView(SelectedItem);
+        }
 
         public void LoopPanel_OnManipulationStarting(object sender, ManipulationStartingEventArgs e)
         {
