@@ -4,6 +4,8 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
 using System.Windows.Threading;
 using Launcher.Core.DataManagers;
 using Launcher.Core.Events;
@@ -64,6 +66,22 @@ namespace Launcher
             _idleTimer.Start();
         }
 
+        /// <summary>
+        /// A finger released on a Grid tile runs its GridTouchUpCommand. The canvas that takes the
+        /// manipulation captures the touch, so the release comes to it, not to the tile: the tile
+        /// is found under the touch point.
+        /// </summary>
+        private void OnLauncherTouchUp(object sender, TouchEventArgs e)
+        {
+            if (VisualProperties.Instance.VisualState != EVisualState.Grid)
+                return;
+            var hit = VisualTreeHelper.HitTest(LauncherHost, e.GetTouchPoint(LauncherHost).Position);
+            var element = hit == null ? null : hit.VisualHit as FrameworkElement;
+            var application = element == null ? null : element.DataContext as ApplicationViewModel;
+            if (application != null)
+                application.GridTouchUpCommand.Execute(null);
+        }
+
         private void OnModeSwitch(object sender, RoutedEventArgs e)
         {
             VisualProperties.Instance.VisualState = VisualProperties.Instance.VisualState == EVisualState.Line
@@ -108,6 +126,9 @@ namespace Launcher
             switch ((EAction)((Button)sender).Tag)
             {
                 case EAction.OpenSetting:
+                    // The settings change the categories the launcher shows; a new launcher is
+                    // shown when they close.
+                    LauncherHost.Content = null;
                     var settingsViewModel = new SettingsViewModel();
                     settingsViewModel.CloseSettingRequested += OnCloseSettingRequested;
                     SettingsHost.Content = new SettingsView { DataContext = settingsViewModel };
