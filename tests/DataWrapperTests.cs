@@ -75,6 +75,31 @@ namespace Launcher.Core.Tests
             Assert.Equal(program, chess.AppPath);
             Assert.Equal(Path.Combine(DataFolder.Launcher, "100", "image_l.png"), Path.GetFullPath(chess.PictureLinePath));
             Assert.Equal("picture", File.ReadAllText(chess.PictureLinePath));
+
+            File.Delete(Path.Combine(DataFolder.Launcher, "category.xml"));
+            DataWrapper.LoadConfiguration();
+            var byId = DataWrapper.CategoryViewModels.OrderBy(c => c.Model.CategoryId).ToList();
+            Assert.Equal(new[] { "20260101000000", "20260101000001" }, byId.Select(c => c.Model.CategoryId));
+            Assert.Equal(new[] { "100", "101" }, byId[0].Applications.Select(a => a.Model.NameFolder));
+        }
+
+        [Fact]
+        public void AnApplicationWhoseFolderLostItsLineImageIsStillSaved()
+        {
+            DataWrapper.LoadConfiguration();
+            string picture = WriteSourceFile("chess.png", "picture");
+            string program = WriteSourceFile("chess.exe", "program");
+            DataWrapper.CategoryViewModels.Add(Category("20260101000000", "Jeux",
+                Application("100", "Echecs", "Chess", "Jeu d'échecs", "Chess game", true, picture, program)));
+            DataWrapper.SaveConfiguration();
+            File.Delete(Path.Combine(DataFolder.Launcher, "100", "image_l.png"));
+            DataWrapper.LoadConfiguration();
+
+            DataWrapper.CategoryViewModels.Single().Applications.Single().Model.LocalizedName[ELanguage.FR] = "Echecs 2";
+            DataWrapper.SaveConfiguration();
+            DataWrapper.LoadConfiguration();
+
+            Assert.Equal("Echecs 2", DataWrapper.CategoryViewModels.Single().Applications.Single().Model.LocalizedName[ELanguage.FR]);
         }
 
         [Fact]

@@ -236,6 +236,7 @@ namespace Launcher.Core.DataManagers
             else
             {
                 CategoryViewModel categoryViewModel = new CategoryViewModel();
+                categoryViewModel.Model.CategoryId = category;
                 categoryViewModel.Applications.Add(currentApplicationViewModel);
                 categoriesViewModel.Add(categoryViewModel);
             }
@@ -610,7 +611,7 @@ namespace Launcher.Core.DataManagers
                     String imagePathLine = Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\\\Bellabex\\Launcher\\" + applicationModel.NameFolder + "\\").FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == LineNamePath);
                     if (imagePathLine != null)
                     {
-                        if (Path.GetDirectoryName(applicationModel.PictureLinePath) + "\\" !=
+                        if (applicationModel.PictureLinePath != null && Path.GetDirectoryName(applicationModel.PictureLinePath) + "\\" !=
                             Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + PathDataFolder +
                             applicationModel.NameFolder + "\\")
                         {
@@ -621,7 +622,7 @@ namespace Launcher.Core.DataManagers
                                 Path.GetExtension(applicationModel.PictureLinePath));
                         }
                     }
-                    else
+                    else if (applicationModel.PictureLinePath != null)
                     {
                         File.Copy(applicationModel.PictureLinePath,
                             Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\\\Bellabex\\Launcher\\" +
@@ -669,6 +670,7 @@ namespace Launcher.Core.DataManagers
             catch (Exception e)
             {
                 Console.WriteLine(e);
+                throw;
             }
         }
 
@@ -766,6 +768,7 @@ namespace Launcher.Core.DataManagers
             catch (Exception e)
             {
                 Console.WriteLine(e);
+                throw;
             }
         }
 
