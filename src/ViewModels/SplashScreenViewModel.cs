@@ -58,7 +58,7 @@ namespace Launcher.Core.ViewModels
 
             Task.Run(() => { ProcessDecisionTree(); }
 
-                ).ContinueWith((Task a) => { WelcomeText = WelcomeText; Task.Delay(500).ContinueWith(c => { }); });
+                ).ContinueWith((Task a) => { if (a.IsFaulted) OnLaunchRequested(); WelcomeText = WelcomeText; Task.Delay(500).ContinueWith(c => { }); });
         }
 
         private void DownloadSpecialEffectIfNeeded()
@@ -73,7 +73,7 @@ namespace Launcher.Core.ViewModels
             {
                 string tempFolder = Path.Combine(Path.GetTempPath(), PackageId);
                 Tuple<Uri, string> specialUri = new Tuple<Uri, string>
-                    (new Uri("http://downloads.contentpacks.example/specialeffects.dym"),
+                    (new Uri("https://downloads.contentpacks.example/specialeffects.dym"),
                         tempFolder + "\\specialeffects.dym");
 
                 using (WebClient client = new WebClient())
@@ -159,17 +159,17 @@ namespace Launcher.Core.ViewModels
             
             if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Bellabex\\Weather"))
             {
-                items.Enqueue(new Tuple<Uri, string> (new Uri("http://downloads.contentpacks.example/weather.dym"), Path.Combine(Path.GetTempPath(), PackageId) + "\\weather.dym"));
+                items.Enqueue(new Tuple<Uri, string> (new Uri("https://downloads.contentpacks.example/weather.dym"), Path.Combine(Path.GetTempPath(), PackageId) + "\\weather.dym"));
             }
 
             if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Bellabex\\BookReader"))
             {
-                items.Enqueue(new Tuple<Uri, string>(new Uri("http://downloads.contentpacks.example/bookreader.dym"), Path.Combine(Path.GetTempPath(), PackageId) + "\\bookreader.dym"));
+                items.Enqueue(new Tuple<Uri, string>(new Uri("https://downloads.contentpacks.example/bookreader.dym"), Path.Combine(Path.GetTempPath(), PackageId) + "\\bookreader.dym"));
             }
 
             if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Bellabex\\ImageViewer"))
             {
-                items.Enqueue(new Tuple<Uri, string>(new Uri("http://downloads.contentpacks.example/imageviewer.dym"), Path.Combine(Path.GetTempPath(), PackageId) + "\\imageviewer.dym"));
+                items.Enqueue(new Tuple<Uri, string>(new Uri("https://downloads.contentpacks.example/imageviewer.dym"), Path.Combine(Path.GetTempPath(), PackageId) + "\\imageviewer.dym"));
             }
 
             using (WebClient client = new WebClient())
@@ -232,15 +232,16 @@ namespace Launcher.Core.ViewModels
                             Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Bellabex\\Launcher\\" + folderName);
                     }
 
-                if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + "\\Bellabex\\" + folderName))
+                if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Bellabex\\" + folderName))
                 {
                     try
                     {
                         Directory.Move(tempFolder + "\\" + folderName + "\\app",
                             Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Bellabex\\" + folderName);
                     }
-                    catch (Exception)
+                    catch (Exception e)
                     {
+                        LogManager.GetCurrentClassLogger().Error(e);
                     }
                 }
             }

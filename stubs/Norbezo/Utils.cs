@@ -37,7 +37,7 @@ namespace Norbezo.Utils
         }
 
         /// <summary>
-        /// Whether the content host resolves and accepts a connection within the given seconds.
+        /// Whether the content host resolves and accepts an HTTPS connection within the given seconds.
         /// </summary>
         public static bool CheckInternetConnection(int seconds)
         {
@@ -46,7 +46,7 @@ namespace Norbezo.Utils
                 using (TcpClient client = new TcpClient())
                 {
                     Task connect = Dns.GetHostAddressesAsync(ContentHost)
-                        .ContinueWith(t => client.ConnectAsync(t.Result, 80)).Unwrap();
+                        .ContinueWith(t => client.ConnectAsync(t.Result, 443)).Unwrap();
                     return connect.Wait(TimeSpan.FromSeconds(seconds)) && client.Connected;
                 }
             }
