@@ -36,6 +36,18 @@ namespace Launcher.Core.Tests
         }
 
         [Fact]
+        public void ACategoryWithoutApplicationsCanBeDisabledAndEnabledAgain()
+        {
+            var category = new CategoryViewModel();
+            category.Initialize();
+
+            category.Disable();
+            category.Enable();
+
+            Assert.Null(category.CurrentApplication);
+        }
+
+        [Fact]
         public void ATapPublishesTheLaunchOnlyForAnEnabledApplicationThatWasNotDragged()
         {
             var launched = new List<ApplicationEventArgs>();
@@ -71,6 +83,24 @@ namespace Launcher.Core.Tests
             Assert.False(splash.Connected);
             Assert.Equal("Launcher", splash.WelcomeText);
             Assert.Equal("", splash.LicenseKey);
+        }
+
+        [Fact]
+        public void AFailureOnTheWayToTheLaunchStillEndsInALaunchRequest()
+        {
+            var splash = new SplashScreenViewModel();
+            var launchRequested = new ManualResetEventSlim();
+            int requests = 0;
+            splash.LaunchRequested += (sender, args) =>
+            {
+                if (++requests == 1)
+                    throw new InvalidOperationException("The launcher could not be shown.");
+                launchRequested.Set();
+            };
+
+            splash.Initialize();
+
+            Assert.True(launchRequested.Wait(TimeSpan.FromSeconds(30)));
         }
     }
 }

@@ -194,7 +194,8 @@ namespace Launcher.Core.ViewModels
 
             await Task.Delay(100);
 
-            CurrentApplication.LineTouchUpCommand = new DelegateCommand(() => CurrentApplication.OnTouchUp());
+            if (CurrentApplication != null)
+                CurrentApplication.LineTouchUpCommand = new DelegateCommand(() => CurrentApplication.OnTouchUp());
         }
 
         #endregion
@@ -218,7 +219,8 @@ namespace Launcher.Core.ViewModels
                 application.IsEnabled = true;
             }
 
-            CurrentApplication.LineTouchUpCommand = new DelegateCommand(() => CurrentApplication.OnTouchUp());
+            if (CurrentApplication != null)
+                CurrentApplication.LineTouchUpCommand = new DelegateCommand(() => CurrentApplication.OnTouchUp());
             _isDisabled = false;
         }
     }

@@ -93,7 +93,7 @@ namespace Launcher.Core.ViewModels.MainScreens
             {
                 if (obj.Value == EDirection.Left || obj.Value == EDirection.Right)
                     OnCategoryNavigation(obj.Value);
-                else
+                else if (CurrentCategory != null)
                     CurrentCategory.OnApplicationNavigation(obj.Value);
             }
             else
