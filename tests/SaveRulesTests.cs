@@ -43,7 +43,7 @@ namespace Launcher.Core.Tests
 
             model.LocalizedName[ELanguage.FR] = "Echecs";
             Assert.False(SaveHelper.CanSave(application, out message));
-            Assert.Equal(LocalizableStringsText.CategorySaveError, message);
+            Assert.Equal("Veuillez remplir tous les champs.", message);
 
             model.LocalizedDescription[ELanguage.FR] = "Jeu d'échecs";
             model.AppPath = _program;

@@ -52,8 +52,7 @@ namespace Launcher.Core.Helpers
             }
             else
             {
-                // Uses the category error text for a missing description.
-                errorMsg = LocalizableStrings.CatSave_Error;
+                errorMsg = LocalizableStrings.AppSave_ErrorField;
                 return false;
             }
             //Check About others value

@@ -129,8 +129,14 @@ namespace Launcher.Core.Helpers
             IsKeyboardVisible = obj.GotFocus;
         }
 
+        private DispatcherTimer _popupTimer;
+
         private void OnPopupEvent(PopupEventArgs obj)
         {
+            // A new popup stops the previous popup's timer, so that timer cannot hide the new one.
+            if (_popupTimer != null)
+                _popupTimer.Stop();
+
             // Visibility is raised before the message and background change, so a
             // PopupVisibilityChanged handler still sees the previous popup's text and brush.
             IsPopupVisible = true;
@@ -143,7 +149,7 @@ namespace Launcher.Core.Helpers
            
             // The DispatcherTimer belongs to the calling thread's dispatcher, so its Tick runs on
             // the thread that published the event. Each popup gets its own timer.
-            var timer = new DispatcherTimer();
+            var timer = _popupTimer = new DispatcherTimer();
             // ActiveTime is in seconds, so 5 gives a five-second interval.
             timer.Interval = new TimeSpan(0, 0, 0, obj.ActiveTime);
             timer.Tick += (sender, args) =>

@@ -104,6 +104,8 @@ namespace Launcher.Core.ViewModels.MainScreens
 
         void OnDeleteAll()
         {
+            if (CurrentCategory == null)
+                return;
             if (DymMessageBox.Show(LocalizableStrings.MessageBox_Categorie, LocalizableStrings.MessageBox_Title, MessageBoxButton.YesNo) == MessageBoxResult.Yes)
             {
                 // Each application is removed through DataWrapper one at a time and disposed.
@@ -125,6 +127,9 @@ namespace Launcher.Core.ViewModels.MainScreens
         }
         void OnAddApplication()
         {
+            // Applications are added to the current category; there is none once all are deleted.
+            if (CurrentCategory == null)
+                return;
             // The limit is per category. It compares this category's count, not the total across
             // categories, against ProgramLimit.
             if (CurrentCategory.Applications.Count < DataWrapper.LauncherRights.RightDetail.ProgramLimit)
@@ -145,6 +150,7 @@ namespace Launcher.Core.ViewModels.MainScreens
                 
                 for (var i = 0; i < countFolder; i++)
                 {
+                    isDuplicate = false;
                     foreach (var category in Categories)
                     {
                         foreach (var apl in category.Applications)
@@ -229,9 +235,9 @@ namespace Launcher.Core.ViewModels.MainScreens
                     NewCategoryName = LocalizableStrings.NewCat_Name;
                 }
                 CategoryViewModel category = new CategoryViewModel();
-                // The id has second resolution, so two categories added within the same second get
-                // equal ids.
-                category.Model.CategoryId = DateTime.Now.ToString("yyyyMMddHHmmss");
+                // The id has millisecond resolution, so two categories added one after the other get
+                // distinct ids.
+                category.Model.CategoryId = DateTime.Now.ToString("yyyyMMddHHmmssfff");
                 category.Model.Name = NewCategoryName;
                 category.Initialize();
                 Categories.Add(category);

@@ -211,6 +211,8 @@ namespace Launcher.Core.ViewModels.MainScreens
                 GlobalSettings.Instance.AvailableLanguages.Remove(lang);
                 if (lang == GlobalSettings.Instance.CurrentLanguage)
                     GlobalSettings.Instance.CurrentLanguage = GlobalSettings.Instance.AvailableLanguages.Count > 0 ? GlobalSettings.Instance.AvailableLanguages[0] : default(ELanguage);
+                if (lang == DefaultLanguage)
+                    DefaultLanguage = GlobalSettings.Instance.CurrentLanguage;
             }
             else
             {

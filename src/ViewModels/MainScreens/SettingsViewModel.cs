@@ -104,7 +104,7 @@ namespace Launcher.Core.ViewModels.MainScreens
                         cat.Clear();
                     }));
                 });
-            // once saving has finished, close the control and the loading screen.
+            // once saving has finished, tell whether it failed, then close the control and the loading screen.
             delTask.ContinueWith(a => Application.Current.Dispatcher.Invoke(
                 (Action) (() =>
                     {
@@ -113,7 +113,7 @@ namespace Launcher.Core.ViewModels.MainScreens
                         {
                             ActiveTime = 3,
                             Background = (SolidColorBrush)(new BrushConverter().ConvertFrom("#99FFFFFF")),
-                            Message = LocalizableStrings.AppSave_Success
+                            Message = a.IsFaulted ? LocalizableStrings.Save_ErrorOverall : LocalizableStrings.AppSave_Success
                         });
                         OnCloseSettingRequested();
                         VisualProperties.Instance.IsLoading = false;
