@@ -35,7 +35,7 @@ namespace Launcher.Core.Strategies
 				base.Initialize(data, categoriesControl);
 
 				// If no container is realised yet, initialisation stops before _translate is
-				// created, and every later handler would then hit a null transform.
+				// created; the first touch then initialises again.
 				var panel = ItemsControl.ItemContainerGenerator.ContainerFromItem(Data.CurrentCategory) as FrameworkElement;
 
 				if (panel == null)
@@ -61,7 +61,7 @@ namespace Launcher.Core.Strategies
 			if (e.DeltaManipulation.Translation.LengthSquared > 15000)
 				return;
 
-			if (Math.Abs(e.CumulativeManipulation.Translation.X) > DataWrapper.TapTolerance && Math.Abs(e.CumulativeManipulation.Translation.Y) > DataWrapper.TapTolerance)
+			if (Math.Abs(e.CumulativeManipulation.Translation.X) > DataWrapper.TapTolerance || Math.Abs(e.CumulativeManipulation.Translation.Y) > DataWrapper.TapTolerance)
 			{
 				if (_currentCategory != null)
 					_currentCategory.HasMoved = true;
@@ -70,8 +70,8 @@ namespace Launcher.Core.Strategies
 			{
 				if (_currentCategory != null)
 					_currentCategory.HasMoved = false;
-				// Unlike the vertical-offset strategy, movement within the tap tolerance on either
-				// axis exits early, so small drags never translate the strip.
+				// Unlike the vertical-offset strategy, movement within the tap tolerance on both
+				// axes exits early, so small drags never translate the strip.
 				return;
 			}
 
@@ -138,6 +138,19 @@ namespace Launcher.Core.Strategies
 
 		public override void ManipulationStarting(ManipulationStartingEventArgs e)
 		{
+			// Initialize stopped before the transform when the current category had no container
+			// yet; the first touch sets it up. Without categories there is nothing to move.
+			if (_translate == null && Data != null)
+			{
+				Initialize(Data, ItemsControl);
+				ScrollToIndex(Data.Categories.IndexOf(Data.CurrentCategory));
+			}
+			if (_translate == null)
+			{
+				e.Cancel();
+				return;
+			}
+
 			if (!_isAnimating)
 			{
 				e.ManipulationContainer = Application.Current.MainWindow;
@@ -174,7 +187,7 @@ namespace Launcher.Core.Strategies
 						else
 							ScrollToIndex(currentCat);
 
-						foreach (var app in Data.CurrentCategory.Applications)
+						foreach (var app in Data.Categories[currentCat].Applications)
 						{
 							app.IsManipulated = false;
 						}
@@ -187,6 +200,9 @@ namespace Launcher.Core.Strategies
 
 		public override void ScrollToIndex(int index)
 		{
+			// Null until Initialize found a container, or after Dispose.
+			if (_translate == null) return;
+
 			var initTranslate = _translate.Clone();
 
 			if (Data.Categories != null)

@@ -179,7 +179,7 @@ namespace Launcher.Core.Strategies
 						else
 							ScrollToIndex(currentCat);
 
-						foreach (var app in Data.CurrentCategory.Applications)
+						foreach (var app in Data.Categories[currentCat].Applications)
 						{
 							app.IsManipulated = false;
 						}

@@ -64,8 +64,8 @@ namespace Launcher.Core.Strategies
 
         /// <summary>
         /// Needs the current category's container to be generated; if it is not realized yet, the
-        /// method returns with no transform, and ScrollToIndex then does nothing because _translate
-        /// is null.
+        /// method returns with no transform, ScrollToIndex then does nothing because _translate
+        /// is null, and the first touch initializes again.
         /// </summary>
         public override void Initialize(LauncherViewModel data, ItemsControl categoriesControl)
         {
@@ -130,13 +130,9 @@ namespace Launcher.Core.Strategies
                 {
                     if (Data.CurrentCategory != null)
                     {
-                        // Flags applications of every category, not just the current one, as being
-                        // manipulated.
-                        Parallel.ForEach(Data.Categories, cat =>
-                        {
-                            foreach (var application in cat.Applications)
-                                application.IsManipulated = true;
-                        });
+                        // Flags the current category's applications, the ones reset on completion, as
+                        // being manipulated.
+                        Parallel.ForEach(Data.CurrentCategory.Applications, application => application.IsManipulated = true);
                     }
                     if (_currentCategory != null)
                     {
@@ -225,8 +221,16 @@ namespace Launcher.Core.Strategies
         //manipulation starting
         public override void ManipulationStarting(ManipulationStartingEventArgs e)
         {
+            // Initialize stopped before the transform when the current category had no container
+            // yet; the first touch sets it up. Without categories there is nothing to move.
+            if (_translate == null && Data != null)
+            {
+                Initialize(Data, ItemsControl);
+                ScrollToIndex(Data.Categories.IndexOf(Data.CurrentCategory));
+            }
+
             //do not allow interferences during animation
-            if (_isAnimating)
+            if (_isAnimating || _translate == null)
             {
                 // Cancelling here keeps a new gesture from fighting the running scroll animation.
                 e.Cancel();
