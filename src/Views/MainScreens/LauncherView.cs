@@ -32,6 +32,11 @@ namespace Launcher.Core.Views.MainScreens
 
         private IManipulationStrategy _strategy;
 
+        /// <summary>
+        /// The view model that Dispose released when the view was unloaded, for a later reload.
+        /// </summary>
+        private LauncherViewModel _unloadedViewModel;
+
         public LauncherViewModel ViewModel
         {
             get { return DataContext as LauncherViewModel; }
@@ -43,6 +48,12 @@ namespace Launcher.Core.Views.MainScreens
             DefaultStyleKeyProperty.OverrideMetadata(typeof(LauncherView), new FrameworkPropertyMetadata(typeof(LauncherView)));
 
         }
+
+        public LauncherView()
+        {
+            Loaded += OnLoaded;
+        }
+
         /// <summary>
         /// Clears handlers, timer and strategy from any earlier template first, so a re-applied
         /// template does not leave duplicate subscriptions.
@@ -177,7 +188,25 @@ namespace Launcher.Core.Views.MainScreens
 
         private void OnUnloaded(object sender, RoutedEventArgs routedEventArgs)
         {
+            if (ViewModel != null)
+                _unloadedViewModel = ViewModel;
             Dispose();
+        }
+
+        /// <summary>
+        /// A view loaded again after its unload takes its view model back and sets up its clock,
+        /// categories and strategy as the template did; Dispose had released them.
+        /// </summary>
+        private void OnLoaded(object sender, RoutedEventArgs routedEventArgs)
+        {
+            if (_unloadedViewModel == null)
+                return;
+            ViewModel = _unloadedViewModel;
+            _unloadedViewModel = null;
+            OnApplyTemplate();
+            // Dispose set the categories' source to null; clearing it brings the template's binding back.
+            if (_categoriesControl != null)
+                _categoriesControl.ClearValue(ItemsControl.ItemsSourceProperty);
         }
 
         private void OnManipulationCompleted(object sender, ManipulationCompletedEventArgs e)
@@ -284,14 +313,14 @@ namespace Launcher.Core.Views.MainScreens
                                                             }
                                                             _categoriesControl = null;
 
-                                                            // The visual-state handler is removed only when a
-                                                            // ViewModel is still set; if it was cleared first,
-                                                            // the singleton keeps a reference to this view.
+                                                            // The visual-state handler is removed even when the
+                                                            // ViewModel was cleared first, so the singleton keeps no
+                                                            // reference to this view.
                                                             if (ViewModel != null)
                                                             {
                                                                 ViewModel.NavigationRequested -= ViewModelOnNavigationRequested;
-                                                                VisualProperties.Instance.VisualStateChanged -= OnVisualStateChanged;
                                                             }
+                                                            VisualProperties.Instance.VisualStateChanged -= OnVisualStateChanged;
                                                             ViewModel = null;
 
                                                             if (_dateTimer != null)

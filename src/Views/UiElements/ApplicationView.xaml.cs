@@ -86,7 +86,9 @@ namespace Launcher.Core.Views.UiElements
 						// ViewModel reads the DataContext.
 						ViewModel.PropertyChanged -= ViewModelOnPropertyChanged;
 					}
-					ViewModel = null;
+					// Clearing the local value, not setting null, lets a tile loaded again take its
+					// item's view model back.
+					ClearValue(DataContextProperty);
 
 				});
 			}

@@ -50,9 +50,9 @@ namespace Launcher.Core.Views.UiElements
 			_applicationsGrid = Template.FindName("ApplicationsGrid", this) as ItemsControl;
 
 			// Deferred to Loaded priority so the view model is bound first. An empty Applications
-			// list throws here.
+			// list leaves no current application.
 			this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Loaded, new Action(() => {
-			ViewModel.CurrentApplication = ViewModel.Applications[0];
+			ViewModel.CurrentApplication = ViewModel.Applications.Count > 0 ? ViewModel.Applications[0] : null;
 			// Clearing the per-application flag in parallel relies on IsManipulated tolerating
 			// writes from worker threads.
 			Parallel.ForEach(ViewModel.Applications, (ApplicationViewModel app) => { app.IsManipulated = false; });

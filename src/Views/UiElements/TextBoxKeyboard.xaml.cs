@@ -127,11 +127,12 @@ namespace Launcher.Core.Views.UiElements
 				var source = PresentationSource.FromVisual(_textBox);
 				switch (specialkey)
 				{
-					// Shift and Space break out of the switch to the text input below, with empty
-					// text.
+					// Shift and Space break out of the switch to the text input below, Shift with
+					// empty text and Space with a space.
 					case ESpecialKey.Shift:
 						break;
 					case ESpecialKey.Space:
+						text = " ";
 						break;
 					case ESpecialKey.Validation:
 						if (source != null)
