@@ -97,7 +97,7 @@ namespace Launcher.Core.DataManagers
                 GlobalSettings.Instance.AvailableLanguages.Add(ELanguage.FR);
                 GlobalSettings.Instance.CurrentLanguage = ELanguage.FR;
             
-                WriteGlobablSettings();
+                WriteGlobalSettings();
             
                 
                 CategoryViewModels = o;
@@ -470,7 +470,7 @@ namespace Launcher.Core.DataManagers
                     GlobalSettings.Instance.AvailableLanguages.Add(ELanguage.FR);
                     GlobalSettings.Instance.CurrentLanguage = ELanguage.FR;
 
-                    WriteGlobablSettings();
+                    WriteGlobalSettings();
                 }
             }
         }
@@ -729,7 +729,7 @@ namespace Launcher.Core.DataManagers
                 }
             }
             SaveCategories();
-            WriteGlobablSettings();
+            WriteGlobalSettings();
         }
 
         private static void SaveCategories()
@@ -781,7 +781,7 @@ namespace Launcher.Core.DataManagers
             }
         }
 
-        public static void WriteGlobablSettings()
+        public static void WriteGlobalSettings()
         {
             try
             {

@@ -18,7 +18,7 @@ namespace Launcher.Core.Helpers
         }
 
 
-        public class laberConverter : IValueConverter
+        public class LabelConverter : IValueConverter
         {
             public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
             {

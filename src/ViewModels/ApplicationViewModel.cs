@@ -39,13 +39,13 @@ namespace Launcher.Core.ViewModels
 
         private bool _isInitialized = false;
 
-        private ICommand _touchUpCommand = null;
+        private ICommand _lineTouchUpCommand = null;
         public ICommand LineTouchUpCommand
         {
-            get { return _touchUpCommand; }
+            get { return _lineTouchUpCommand; }
             set
             {
-                _touchUpCommand = value;
+                _lineTouchUpCommand = value;
                 OnPropertyChanged("LineTouchUpCommand");
             }
         }

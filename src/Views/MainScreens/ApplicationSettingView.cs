@@ -60,8 +60,8 @@ namespace Launcher.Core.Views.MainScreens
             {
                 // Both touch and mouse release go to the same handler, so the blank area deselects
                 // by finger or by mouse.
-                _hitBox.TouchUp += (sender, args) => HitBox_OnTouchDown();
-                _hitBox.MouseLeftButtonUp += (sender, args) => HitBox_OnTouchDown();
+                _hitBox.TouchUp += (sender, args) => HitBox_OnTouchUp();
+                _hitBox.MouseLeftButtonUp += (sender, args) => HitBox_OnTouchUp();
             }
 
             var applicationList = Template.FindName("ApplicationList", this) as ItemsList;
@@ -78,8 +78,8 @@ namespace Launcher.Core.Views.MainScreens
                         // A null background makes the ScrollViewer's empty space miss hit tests,
                         // so taps there fall through to the HitBox behind it.
                         _scrollViewer.Background = null;
-                        _scrollViewer.TouchUp += (sender, args) => HitBox_OnTouchDown();
-                        _scrollViewer.MouseLeftButtonUp += (sender, args) => HitBox_OnTouchDown();
+                        _scrollViewer.TouchUp += (sender, args) => HitBox_OnTouchUp();
+                        _scrollViewer.MouseLeftButtonUp += (sender, args) => HitBox_OnTouchUp();
                         // Marking boundary feedback handled stops the window from bouncing when a
                         // touch scroll hits the list's end.
                         _scrollViewer.ManipulationBoundaryFeedback += UIElement_OnManipulationBoundaryFeedback;
@@ -95,7 +95,7 @@ namespace Launcher.Core.Views.MainScreens
         /// Clearing focus is queued at Render priority so a text box being edited can finish before
         /// the current application is set to null.
         /// </summary>
-        private void HitBox_OnTouchDown()
+        private void HitBox_OnTouchUp()
         {
             Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Render, new System.Action(Keyboard.ClearFocus));
             ViewModel.EditorViewModel.CurrentApplication = null;

@@ -74,7 +74,7 @@ namespace Launcher.Core.Views.MainScreens
             _appNavRight = Template.FindName("AppNavRight", this) as NavAppBtn;
 
             _dateTimer = new DispatcherTimer();
-            _dateTimer.Tick += Callback;
+            _dateTimer.Tick += OnDateTimerTick;
             // Ticks every second so the HH:mm clock changes within a second of the minute turning.
             _dateTimer.Interval = new TimeSpan(0, 0, 0, 1);
             _dateTimer.Start();
@@ -156,7 +156,7 @@ namespace Launcher.Core.Views.MainScreens
 
             if (_dateTimer != null)
             {
-                _dateTimer.Tick -= Callback;
+                _dateTimer.Tick -= OnDateTimerTick;
                 _dateTimer.Stop();
             }
             _dateTimer = null;
@@ -181,7 +181,7 @@ namespace Launcher.Core.Views.MainScreens
             _strategy.ScrollToIndex(i);
         }
 
-        private void Callback(object sender, EventArgs eventArgs)
+        private void OnDateTimerTick(object sender, EventArgs eventArgs)
         {
             _dateText.Text = DateTime.Now.ToString("HH:mm");
         }
@@ -326,7 +326,7 @@ namespace Launcher.Core.Views.MainScreens
                                                             if (_dateTimer != null)
                                                             {
                                                                 _dateTimer.Stop();
-                                                                _dateTimer.Tick -= Callback;
+                                                                _dateTimer.Tick -= OnDateTimerTick;
                                                             }
                                                             _dateTimer = null;
                                                         }));
