@@ -142,8 +142,7 @@ namespace Launcher.Core.DataManagers
             }
             GlobalSettings.Instance.BackgroundPath = background;
 
-            string[] folders;
-            folders = Directory.GetDirectories(path);
+            string[] folders = Directory.GetDirectories(path);
             for (int i = 0; i < folders.Length; ++i)
             {
                 ApplicationViewModel item = new ApplicationViewModel();

@@ -170,8 +170,6 @@ namespace Launcher.Core.Strategies
 		{
 			if (_horizontalMove)
 			{
-				var threshold = _offset / 4;
-
 				// The Y check is against the X origin, so it is always true while Y stays at 180
 				// or 360.
 				if (Math.Abs(_translate.X - _originTranslate) > 0.1 || Math.Abs(_translate.Y - _originTranslate) > 0.1)
@@ -180,9 +178,9 @@ namespace Launcher.Core.Strategies
 					{
 						var currentCat = Data.Categories.IndexOf(Data.CurrentCategory);
 
-						if (_translate.X - _originTranslate > threshold)
+						if (_translate.X - _originTranslate > _threshold)
 							ScrollToIndex(currentCat - 1);
-						else if (_translate.X - _originTranslate < -threshold)
+						else if (_translate.X - _originTranslate < -_threshold)
 							ScrollToIndex(currentCat + 1);
 						else
 							ScrollToIndex(currentCat);

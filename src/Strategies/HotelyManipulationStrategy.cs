@@ -162,8 +162,6 @@ namespace Launcher.Core.Strategies
 		{
 			if (_horizontalMove)
 			{
-				var threshold = _offset / 4;
-
 				// The Y term compares against the X origin, so a Y of 180 or 360 always passes
 				// this test.
 				if (Math.Abs(_translate.X - _originTranslate) > 0.1 || Math.Abs(_translate.Y - _originTranslate) > 0.1)
@@ -172,9 +170,9 @@ namespace Launcher.Core.Strategies
 					{
 						var currentCat = Data.Categories.IndexOf(Data.CurrentCategory);
 
-						if (_translate.X - _originTranslate > threshold)
+						if (_translate.X - _originTranslate > _threshold)
 							ScrollToIndex(currentCat - 1);
-						else if (_translate.X - _originTranslate < -threshold)
+						else if (_translate.X - _originTranslate < -_threshold)
 							ScrollToIndex(currentCat + 1);
 						else
 							ScrollToIndex(currentCat);
@@ -226,7 +224,7 @@ namespace Launcher.Core.Strategies
 			// This flag blocks new gestures until the 0.5 s ease-out animation finishes and its
 			// callback clears it.
 			_isAnimating = true;
-			Norbezo.Utils.UI.AnimateTranslation(initTranslate, _translate, 0.5, new QuarticEase() { EasingMode = EasingMode.EaseOut }, ItemsControl, () =>
+			UI.AnimateTranslation(initTranslate, _translate, 0.5, new QuarticEase() { EasingMode = EasingMode.EaseOut }, ItemsControl, () =>
 			{
 				_isAnimating = false;
 			});

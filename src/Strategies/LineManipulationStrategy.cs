@@ -288,7 +288,7 @@ namespace Launcher.Core.Strategies
                 {
                     double x = e.ManipulationOrigin.X, y = e.ManipulationOrigin.Y;
                     var uiElement =
-                        ((ItemsControl)_currentCategory.ApplicationsItemsControl).ItemContainerGenerator.ContainerFromItem(
+                        _currentCategory.ApplicationsItemsControl.ItemContainerGenerator.ContainerFromItem(
                                                            Data.CurrentCategory.CurrentApplication) as FrameworkElement;
                     if (uiElement != null)
                     {
@@ -314,9 +314,6 @@ namespace Launcher.Core.Strategies
                 return;
             }
 
-            //container height
-            var collapse = _offset / 4;
-
             //move the container
             if ((Math.Abs(_translate.X - _originTranslate) > 0.1) || (Math.Abs(_translate.Y - _originTranslate) > 0.1))
             {
@@ -327,10 +324,10 @@ namespace Launcher.Core.Strategies
 
                     // Same quarter-height rule as during the drag; anything smaller snaps back to
                     // the current category.
-                    if (_translate.Y - _originTranslate > collapse)
+                    if (_translate.Y - _originTranslate > _threshold)
                         //go to anterior cat
                         ScrollToIndex(oldIndex - 1);
-                    else if (_translate.Y - _originTranslate < -collapse)
+                    else if (_translate.Y - _originTranslate < -_threshold)
                         //go to next cat
                         ScrollToIndex(oldIndex + 1);
                     else

@@ -29,8 +29,8 @@ namespace Launcher.Core.ViewModels
         #endregion //Events
 
 
-        private Launcher.Core.Models.ApplicationModel _model;
-        public Launcher.Core.Models.ApplicationModel Model
+        private ApplicationModel _model;
+        public ApplicationModel Model
         {
             get { return _model; }
             set { _model = value; }

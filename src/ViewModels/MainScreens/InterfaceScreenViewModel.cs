@@ -111,7 +111,7 @@ namespace Launcher.Core.ViewModels.MainScreens
             {
                 return new ObservableCollection<ApplicationViewModel>(DataWrapper.CategoryViewModels.SelectMany(c =>
                 {
-                    return c.Applications.Select(a => a);
+                    return c.Applications;
                 }).ToList());
             }
         }

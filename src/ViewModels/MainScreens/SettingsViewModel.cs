@@ -99,14 +99,14 @@ namespace Launcher.Core.ViewModels.MainScreens
                         tempCategory.Dispose();
                     }
 
-                    Application.Current.Dispatcher.Invoke((Action)(() =>
+                    Application.Current.Dispatcher.Invoke(() =>
                     {
                         cat.Clear();
-                    }));
+                    });
                 });
             // once saving has finished, tell whether it failed, then close the control and the loading screen.
             delTask.ContinueWith(a => Application.Current.Dispatcher.Invoke(
-                (Action) (() =>
+                () =>
                     {
                         GlobalSettings.Instance.CurrentLanguage = GlobalSettings.Instance.DefaultLanguage;
                         LauncherAggregator.Instance.GetEvent<PopupEvent>().Publish(new PopupEventArgs()
@@ -117,7 +117,7 @@ namespace Launcher.Core.ViewModels.MainScreens
                         });
                         OnCloseSettingRequested();
                         VisualProperties.Instance.IsLoading = false;
-                    }))
+                    })
                 );
             delTask.Start();
         }

@@ -204,7 +204,7 @@ namespace Launcher.Core.ViewModels.UiElements
                 ExeNotFilled = string.IsNullOrEmpty(CurrentApplication.Model.AppPath);
             }
 
-            Helpers.LauncherAggregator.Instance.GetEvent<PopupEvent>().Publish(
+            LauncherAggregator.Instance.GetEvent<PopupEvent>().Publish(
                     new PopupEventArgs { Message = message, Background = background, ActiveTime = 5 });
         }
 

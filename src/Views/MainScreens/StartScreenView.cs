@@ -54,7 +54,7 @@ namespace Launcher.Core.Views.MainScreens
         {
             // One tick (100 ns) in, not zero, to rewind before playing again for a continuous
             // loop.
-            _backgroundVideo.Position = new TimeSpan(0 + 1);
+            _backgroundVideo.Position = new TimeSpan(1);
             _backgroundVideo.Play();
         }
 

@@ -27,7 +27,7 @@ namespace Launcher.Core.Views.UiElements
 		/// itself.
 		/// </summary>
 		public static readonly DependencyProperty DigitOnlyProperty =
-			DependencyProperty.Register("DigitOnly", typeof (bool), typeof (Views.UiElements.TextBoxKeyboard),
+			DependencyProperty.Register("DigitOnly", typeof (bool), typeof (TextBoxKeyboard),
 				new PropertyMetadata(false));
 		public bool DigitOnly
 		{
@@ -35,7 +35,7 @@ namespace Launcher.Core.Views.UiElements
 			set { SetValue(DigitOnlyProperty, value); }
 		}
 		public static readonly DependencyProperty WatermarkTextProperty =
-			DependencyProperty.Register("WatermarkText", typeof (string), typeof (Views.UiElements.TextBoxKeyboard),
+			DependencyProperty.Register("WatermarkText", typeof (string), typeof (TextBoxKeyboard),
 				new PropertyMetadata(null));
 		public string WatermarkText
 		{
@@ -43,7 +43,7 @@ namespace Launcher.Core.Views.UiElements
 			set { SetValue(WatermarkTextProperty, value); }
 		}
 		public static readonly DependencyProperty TextAlignmentProperty =
-			DependencyProperty.Register("TextAlignment", typeof (TextAlignment), typeof (Views.UiElements.TextBoxKeyboard),
+			DependencyProperty.Register("TextAlignment", typeof (TextAlignment), typeof (TextBoxKeyboard),
 				new PropertyMetadata(TextAlignment.Left));
 		public TextAlignment TextAlignment
 		{
@@ -51,7 +51,7 @@ namespace Launcher.Core.Views.UiElements
 			set { SetValue(TextAlignmentProperty, value); }
 		}
 		public static readonly DependencyProperty TextProperty =
-			DependencyProperty.Register("Text", typeof(string), typeof(Views.UiElements.TextBoxKeyboard),
+			DependencyProperty.Register("Text", typeof(string), typeof(TextBoxKeyboard),
 				new PropertyMetadata(null));
 		public string Text
 		{
